@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PropsSettingData {
+	public long slotId;
+	public long propsId;
+}
