@@ -3,23 +3,23 @@ using UnityEngine;
 public static class ColorUtils
 {
 
-    public static void SetRed(Color c, float r)
+    public static void SetRed(ref Color c, float r)
     {
         c.r = Mathf.Clamp(r, 0, 255)/255;
     }
 
-    public static void SetGreen(Color c, float g)
+    public static void SetGreen(ref Color c, float g)
     {
         c.g = Mathf.Clamp(g, 0, 255) / 255;
     }
 
 
-    public static void SetBlue(Color c, float b)
+    public static void SetBlue(ref Color c, float b)
     {
         c.b = Mathf.Clamp(b, 0, 255) / 255;
     }
 
-    public static void SetAlpha(Color c, float a)
+    public static void SetAlpha(ref Color c, float a)
     {
         c.a = Mathf.Clamp(a, 0, 255) / 255;
     }

@@ -245,6 +245,8 @@ public class PanelComposer : Panel {
 			data.data = tmpData.data;
 			data.tempo = tmpData.tempo;
 			data.duration = tmpData.duration;
+			data.isCustom = tmpData.isCustom;
+			data.sound = tmpData.sound;
 			// Replaces the library entry with the same Id, or appends if none exists, then
 			// persists.
 			MusicData tempMusicData = Singleton<GameManager>.Instance.myMusicData.Find (delegate(MusicData obj) {

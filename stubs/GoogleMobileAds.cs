@@ -1,0 +1,20 @@
+// Stand-in for the mobile ads plug-in's types that the ad interfaces name. There is no ad service here.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest { }
+
+    public class AdSize
+    {
+        public int Width, Height;
+        public AdSize(int width, int height) { Width = width; Height = height; }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    public class CustomNativeEventArgs : EventArgs { }
+}
