@@ -38,32 +38,27 @@ public static class Host
         if (button == null || !button.IsActive() || !button.interactable)
             Debug.Log(name + " can't be tapped");
         else
-            button.onClick.Invoke();
-        Engine.Frame();
+            Engine.Frame(button.onClick.Invoke);
     }
 
     public static void Type(string name, string text)
     {
-        Find(name).GetComponent<InputField>().text = text;
-        Engine.Frame();
+        InputField field = Find(name).GetComponent<InputField>();
+        Engine.Frame(() => field.text = text);
     }
 
     public static void Slide(string name, float value)
     {
-        Find(name).GetComponent<Slider>().value = value;
-        Engine.Frame();
+        Slider slider = Find(name).GetComponent<Slider>();
+        Engine.Frame(() => slider.value = value);
     }
 
     /// <summary>Press and release at a screen point on the object.</summary>
     public static void TapAt(string name, float x, float y)
     {
         GameObject target = Find(name);
-        Input.Press(new Vector3(x, y, 0));
-        Engine.SendMouse(target, "OnMouseDown");
-        Engine.Frame();
-        Input.Release();
-        Engine.SendMouse(target, "OnMouseUp");
-        Engine.Frame();
+        Engine.Frame(() => { Input.Press(new Vector3(x, y, 0)); Engine.SendMouse(target, "OnMouseDown"); });
+        Engine.Frame(() => { Input.Release(); Engine.SendMouse(target, "OnMouseUp"); });
     }
 
     /// <summary>
@@ -76,23 +71,20 @@ public static class Host
         Vector3 start = from ?? target.transform.position;
         ScrollRect scroll = null;
         for (Transform t = target.transform; t != null && scroll == null; t = t.parent) scroll = t.GetComponent<ScrollRect>();
-        Input.Press(start);
-        Engine.SendMouse(target, "OnMouseDown");
-        Engine.Frame();
+        Engine.Frame(() => { Input.Press(start); Engine.SendMouse(target, "OnMouseDown"); });
         for (int i = 1; i <= 10; i++)
         {
-            Input.Move(start + new Vector3(dx, dy, 0) * (i / 10f));
-            Engine.SendMouse(target, "OnMouseDrag");
-            if (scroll != null)
+            Vector3 to = start + new Vector3(dx, dy, 0) * (i / 10f);
+            Engine.Frame(() =>
             {
+                Input.Move(to);
+                Engine.SendMouse(target, "OnMouseDrag");
+                if (scroll == null) return;
                 scroll.content.localPosition = scroll.content.localPosition + new Vector3(dx / 10, 0, 0);
                 scroll.onValueChanged.Invoke(new Vector2(scroll.content.localPosition.x, 0));
-            }
-            Engine.Frame();
+            });
         }
-        Input.Release();
-        Engine.SendMouse(target, "OnMouseUp");
-        Engine.Frame();
+        Engine.Frame(() => { Input.Release(); Engine.SendMouse(target, "OnMouseUp"); });
     }
 
     public static void Wait(float seconds) => Engine.Advance(seconds);

@@ -70,6 +70,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal int startFrame = Engine.frameCount;
     }
 
     public sealed class GameObject : Object

@@ -10,6 +10,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameTime = 0.02f;
+        internal static int frameCount;
         internal static readonly object NoArg = new object();
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
@@ -37,10 +38,16 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        public static void Frame()
+        /// <summary>
+        /// One frame: the host's input (as the event system delivers it), Start, Update,
+        /// coroutines started in earlier frames, tweens, layout, destroys.
+        /// </summary>
+        public static void Frame(Action input = null)
         {
+            frameCount++;
             Time.deltaTime = FrameTime;
             Time.time += FrameTime;
+            input?.Invoke();
             var live = new List<MonoBehaviour>();
             foreach (GameObject g in roots.ToArray()) CollectLive(g, live);
             foreach (MonoBehaviour b in live)
@@ -48,7 +55,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live)
                 if (b.isActiveAndEnabled && !b.IsGone) Call(b, "Update", NoArg);
             foreach (Coroutine co in coroutines.ToArray())
-                if (co.owner == null || !co.owner.gameObject.activeInHierarchy || !Step(co)) coroutines.Remove(co);
+                if (co.owner == null || !co.owner.gameObject.activeInHierarchy || (co.startFrame < frameCount && !Step(co))) coroutines.Remove(co);
             DG.Tweening.DOTween.Tick(FrameTime);
             foreach (GameObject g in roots.ToArray()) UI.ContentSizeFitter.Fit(g);
             foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
