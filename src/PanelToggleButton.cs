@@ -15,16 +15,16 @@ public class PanelToggleButton : PanelButton {
 	}
 	
 	/// <summary>
-	/// Uses the first Text found on this object or its children, and shows the on or off icon
-	/// string.
+	/// Uses the first Text found on this object or its children, active or not, so a hidden row's
+	/// toggle can be set too, and shows the on or off icon string.
 	/// </summary>
 	public void SetStatus(bool s)
 	{
 		status = s;
 		if(s)
-			GetComponentInChildren<Text>().text = txtIconOn;
+			GetComponentInChildren<Text>(true).text = txtIconOn;
 		else
-			GetComponentInChildren<Text>().text = txtIconOff;
+			GetComponentInChildren<Text>(true).text = txtIconOff;
 
 	}
 	

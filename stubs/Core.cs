@@ -120,25 +120,26 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default;
+            var found = new List<T>();
+            Collect(this, found, includeInactive);
+            return found.Count > 0 ? found[0] : default;
         }
 
         /// <summary>Like the engine's: only components on active objects, this one first, depth first.</summary>
         public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
-            Collect(this, found);
+            Collect(this, found, false);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject g, List<T> found)
+        static void Collect<T>(GameObject g, List<T> found, bool includeInactive)
         {
-            if (!g.activeInHierarchy) return;
+            if (!includeInactive && !g.activeInHierarchy) return;
             foreach (Component c in g.components) if (c is T t && !c.destroyed) found.Add(t);
-            foreach (Transform child in g.transform) Collect(child.gameObject, found);
+            foreach (Transform child in g.transform) Collect(child.gameObject, found, includeInactive);
         }
 
         /// <summary>Calls the method of that name on each script of this object.</summary>
@@ -167,7 +168,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
     }
