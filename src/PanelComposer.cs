@@ -529,7 +529,8 @@ public class PanelComposer : Panel {
 	}
 
 	protected void ClearAll() {
-		PanelNoteCircle[] nc = GetComponentsInChildren<PanelNoteCircle> ();
+		// Inactive ones too, since OnDisable clears a panel that is no longer active.
+		PanelNoteCircle[] nc = GetComponentsInChildren<PanelNoteCircle> (true);
 		for(int i=0; i<nc.Length; i++) {
 			nc [i].Hide ();
 		}

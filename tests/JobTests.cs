@@ -92,6 +92,11 @@ public class JobTests : SceneTest
         Assert.Equal("Very Fast", TextOf("TempoText"));
         Host.Slide("TempoSlider", 130);
         Assert.Equal("Very Slow", TextOf("TempoText"));
+        TapCell(1, 1);
+        Host.Tap("BackButton");
+        Host.Tap("ComposerButton");
+        Host.Wait(0.3f);
+        Assert.Equal(0, Count("Note"));
     }
 
     [Fact]
