@@ -91,7 +91,8 @@ public static class Host
 
     /// <summary>
     /// The active objects, indented by depth, with where they are and what they show: texts,
-    /// fields, toggles, buttons that can't be tapped, props and particles.
+    /// fields, toggles, buttons that can't be tapped, row heights, padding and slides, props and
+    /// particles.
     /// </summary>
     public static string Screen()
     {
@@ -109,6 +110,9 @@ public static class Host
             if (g.GetComponent<Slider>() is Slider slider) text.Append(" value=").Append(slider.value);
             if (g.GetComponent<PanelToggleButton>() is PanelToggleButton toggle) text.Append(toggle.status ? " [on]" : " [off]");
             if (g.GetComponent<Button>() is Button button && !button.interactable) text.Append(" [disabled]");
+            if (g.GetComponent<LayoutElement>() is LayoutElement row) text.Append(" height=").Append(row.preferredHeight);
+            if (g.transform is RectTransform rt && (rt.offsetMin.x != 0 || rt.offsetMin.y != 0 || rt.offsetMax.x != 0 || rt.offsetMax.y != 0))
+                text.Append($" offsets={rt.offsetMin}..{rt.offsetMax}");
             if (g.GetComponent<Animator>() is Animator anim) text.Append($" {anim.stateName}@{anim.normalizedTime:0.##}");
             if (g.GetComponent<ParticleSystem>() is ParticleSystem ps) text.Append(ps.isPlaying ? " playing" : " stopped");
             text.AppendLine();

@@ -14,7 +14,7 @@ namespace DG.Tweening
 
     public class Tweener
     {
-        internal Func<float, bool> apply;
+        internal Action<float> apply;
         internal Action begin;
         internal UnityEngine.Object target;
         internal float duration, delay, elapsed;
@@ -60,7 +60,7 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             float from = 0;
-            return Add(new Tweener { begin = () => from = getter(), apply = t => { setter(from + (endValue - from) * t); return true; }, duration = duration });
+            return Add(new Tweener { begin = () => from = getter(), apply = t => setter(from + (endValue - from) * t), duration = duration });
         }
 
         internal static Tweener Add(Tweener tween)
@@ -92,7 +92,7 @@ namespace DG.Tweening
             {
                 target = target, duration = duration,
                 begin = () => from = target.localScale,
-                apply = t => { target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t); return true; }
+                apply = t => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t)
             });
         }
 
@@ -103,7 +103,7 @@ namespace DG.Tweening
             {
                 target = target, duration = duration,
                 begin = () => from = target.color,
-                apply = t => { target.color = Color.Lerp(from, endValue, t); return true; }
+                apply = t => target.color = Color.Lerp(from, endValue, t)
             });
         }
     }
