@@ -5,16 +5,9 @@ namespace GoogleMobileAds.Api
 {
     public class AdRequest { }
 
-    public class AdSize
-    {
-        public int Width, Height;
-        public AdSize(int width, int height) { Width = width; Height = height; }
-    }
+    public class AdSize { }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 }

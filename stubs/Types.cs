@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float w;
         public static Quaternion identity => new Quaternion { w = 1 };
     }
 
@@ -48,8 +48,6 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Abs(float f) => Math.Abs(f);
         public static float Floor(float f) => (float)Math.Floor(f);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public struct Ray
@@ -59,10 +57,7 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
-    public struct RaycastHit2D
-    {
-        public Vector2 point;
-    }
+    public struct RaycastHit2D { }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
