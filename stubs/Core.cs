@@ -56,10 +56,7 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-    }
+    public class ScriptableObject : Object { }
 
     public class TextAsset : Object
     {
@@ -122,12 +119,14 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            var found = new List<T>();
-            Collect(this, found, includeInactive);
-            return found.Count > 0 ? found[0] : default;
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default;
         }
 
-        /// <summary>Like the engine's: only components on active objects, this one first, depth first.</summary>
+        /// <summary>
+        /// Like the engine's: this object first, depth first, and only active objects unless
+        /// includeInactive.
+        /// </summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -152,8 +151,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
     }
 
     public class Component : Object
@@ -245,8 +242,6 @@ namespace UnityEngine
             get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
             set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
-
-        public int childCount => children.Count;
 
         public Vector3 InverseTransformPoint(Vector3 p) => p - position;
 

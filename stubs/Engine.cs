@@ -27,7 +27,6 @@ namespace UnityEngine
             pendingDestroy.Clear();
             coroutines.Clear();
             DG.Tweening.DOTween.Clear();
-            Time.time = 0;
             Input.Clear();
         }
 
@@ -46,7 +45,6 @@ namespace UnityEngine
         {
             frameCount++;
             Time.deltaTime = FrameTime;
-            Time.time += FrameTime;
             input?.Invoke();
             var live = new List<MonoBehaviour>();
             foreach (GameObject g in roots.ToArray()) CollectLive(g, live);
@@ -169,7 +167,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = Engine.FrameTime;
-        public static float time;
     }
 
     public static class Screen

@@ -62,7 +62,7 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
+        public Color normalColor, highlightedColor;
     }
 
     public class Selectable : UIBehaviour
