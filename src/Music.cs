@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Plays one MusicData a column each 60/tempo seconds. Each note of a column sounds and goes to the
-/// current panel's HighlightNote, then the panel gets Ticking; past the last column MUSIC_END fires.
+/// Plays one MusicData a column each 60/tempo seconds. Each column shows the title; each of its notes
+/// sounds and goes to the current panel's HighlightNote, then the panel gets Ticking; past the last
+/// column MUSIC_END fires.
 /// </summary>
 public class Music : Singleton<Music> {
 	public enum MusicStatus { STOPPED, PLAYING, PAUSED }
@@ -47,7 +48,6 @@ public class Music : Singleton<Music> {
 	public void Play() {
 		if (currentStatus == MusicStatus.PAUSED) {
 			currentStatus = MusicStatus.PLAYING;
-			text.text = data.title;
 		} else {
 			Play(0);
 		}
@@ -59,7 +59,6 @@ public class Music : Singleton<Music> {
 		timer = 60f / data.tempo;
 		isEnd = false;
 		currentStatus = MusicStatus.PLAYING;
-		text.text = data.title;
 	}
 
 	public void Pause() {
@@ -93,6 +92,7 @@ public class Music : Singleton<Music> {
 			EventManager.TriggerEvent("MUSIC_END");
 			return;
 		}
+		text.text = data.title;
 		Panel panel = Singleton<PanelManager>.Instance.GetCurrentPanel();
 		List<int> rows;
 		if (columns.TryGetValue(column, out rows)) {

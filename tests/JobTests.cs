@@ -157,6 +157,7 @@ public class JobTests : SceneTest
         Host.Wait(0.1f);
         Assert.Equal("HomePanel", Singleton<PanelManager>.Instance.currentPanel.name);
         Assert.Equal(("Evening", Music.MusicStatus.PLAYING), (Player.data.title, Player.currentStatus));
+        Assert.Equal("Evening", TextOf("MusicTitle"));
         Assert.Equal(new[] { "F4" }, Heard());
         Assert.Contains(Game.myMusicData, m => m.title == "Evening");
     }
