@@ -61,7 +61,9 @@ public class GameManager : Singleton<GameManager> {
 				Singleton<Music>.Instance.Play();
 			}
 		});
-		Singleton<Music>.Instance.Init(currentPlayList[0]);
+		if (currentPlayList.Count > 0) {
+			Singleton<Music>.Instance.Init(currentPlayList[0]);
+		}
 	}
 
 	/// <summary>

@@ -22,6 +22,10 @@ public class PanelComponentMaxSize : MonoBehaviour {
 					// per side.
 					rt.offsetMin = new Vector2 ((Screen.width - maxWidth)/2, rt.offsetMin.y);
 					rt.offsetMax = new Vector2 (-(Screen.width - maxWidth)/2, rt.offsetMax.y);
+				} else {
+					// A narrower screen leaves no padding, so the panel fills it again.
+					rt.offsetMin = new Vector2 (0, rt.offsetMin.y);
+					rt.offsetMax = new Vector2 (0, rt.offsetMax.y);
 				}
 			}
 		}
@@ -31,6 +35,9 @@ public class PanelComponentMaxSize : MonoBehaviour {
 				if (Screen.height >= maxHeight) {
 					rt.offsetMin = new Vector2 (rt.offsetMin.x, (Screen.height - maxHeight)/2);
 					rt.offsetMax = new Vector2 (rt.offsetMax.x, -(Screen.height - maxHeight)/2);
+				} else {
+					rt.offsetMin = new Vector2 (rt.offsetMin.x, 0);
+					rt.offsetMax = new Vector2 (rt.offsetMax.x, 0);
 				}
 			}
 		}

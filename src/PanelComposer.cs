@@ -360,9 +360,9 @@ public class PanelComposer : Panel {
 
 
 			Singleton<GameManager>.Instance.currentPlayList = Singleton<GameManager>.Instance.myPlayList;
-			// Leaving loads the first tune of the user playlist; an empty playlist would throw
-			// here.
-			Singleton<Music>.Instance.Init (Singleton<GameManager>.Instance.currentPlayList [0]);
+			// Leaving loads the first tune of the user playlist, if it has one.
+			if (Singleton<GameManager>.Instance.currentPlayList.Count > 0)
+				Singleton<Music>.Instance.Init (Singleton<GameManager>.Instance.currentPlayList [0]);
 
 			Singleton<Music>.Instance.Stop ();
 			Singleton<PanelManager>.Instance.GoTo (ActionID.GoToHome);

@@ -237,12 +237,14 @@ public class PanelLibrary : Panel {
 
     /// <summary>
     /// keywords is the query and value is one item keyword. This returns true if any
-    /// space-separated word of the query occurs inside value. An empty query splits to one empty
-    /// string, which every value contains, so clearing the search shows all rows.
+    /// space-separated word of the query occurs inside value. Empty words between spaces are
+    /// skipped, and a query with no word matches every value, so clearing the search shows all rows.
     /// </summary>
     protected bool MatchKeywords(string keywords, string value)
     {
-        string[] splitted = keywords.Split(' ');
+        string[] splitted = keywords.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (splitted.Length == 0)
+            return true;
         for (int i = 0; i < splitted.Length; i++)
         {
             if (value.Contains(splitted[i]))

@@ -148,6 +148,8 @@ public class PanelPlaylist : Panel {
                 for (int i = 0; i < itemList.Count; i++)
                 {
                     itemList[i].SetStatus(((PanelToggleButton)button).status);
+                    // Written back to musicIDs like a row's own toggle, so Play keeps it.
+                    OnPanelItemToggled(itemList[i]);
                 }
                 DeleteButtonShowHide();
                 break;
@@ -207,11 +209,14 @@ public class PanelPlaylist : Panel {
 
     /// <summary>
     /// keywords is the query and value is one item keyword. Any space-separated query word found
-    /// inside value counts as a match, and an empty query matches every row.
+    /// inside value counts as a match; empty words between spaces are skipped, and a query with no
+    /// word matches every row.
     /// </summary>
     protected bool MatchKeywords(string keywords, string value)
     {
-        string[] splitted = keywords.Split(' ');
+        string[] splitted = keywords.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (splitted.Length == 0)
+            return true;
         for (int i = 0; i < splitted.Length; i++)
         {
             if (value.Contains(splitted[i]))

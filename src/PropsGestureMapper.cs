@@ -24,6 +24,7 @@ public class PropsGestureMapper : MonoBehaviour {
 
 	private Animator anim;
 	private Vector3 lastPos;
+	private Tweener snapTween;
 
 	// Use this for initialization
 	void Start () {
@@ -38,6 +39,9 @@ public class PropsGestureMapper : MonoBehaviour {
 		if (!this.enabled)
 			return;
 
+		// A new press stops the snap of the last release, so it no longer moves the frame.
+		if (snapTween != null)
+			snapTween.Kill();
 		lastPos = Input.mousePosition;
 	}
 	void OnMouseDrag() {
@@ -73,7 +77,7 @@ public class PropsGestureMapper : MonoBehaviour {
 			// it tweens to 1 and fires SWITCH_ON. The event fires at once, not when the tween
 			// ends.
 			if (currentFrame >= 0 && currentFrame <= 0.5f) {
-				DOTween.To(
+				snapTween = DOTween.To(
 					() => currentFrame ,
 					x => currentFrame = x,
 					0, 0.5f
@@ -82,7 +86,7 @@ public class PropsGestureMapper : MonoBehaviour {
 				});
 				Off();
 			} else {
-				DOTween.To(
+				snapTween = DOTween.To(
 					() => currentFrame ,
 					x => currentFrame = x,
 					1, 0.5f

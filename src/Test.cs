@@ -8,6 +8,7 @@ public class Test : MonoBehaviour {
 	float initFrame;
 	Animator anim;
 	Vector3 lastPos;
+	Tweener snapTween;
 
 	void Start () 
 	{
@@ -21,6 +22,9 @@ public class Test : MonoBehaviour {
 
 	void OnMouseDown()
 	{
+		// A new press stops the snap of the last release, so it no longer moves the clip.
+		if (snapTween != null)
+			snapTween.Kill ();
 		lastPos = Input.mousePosition;
 
 	}
@@ -49,12 +53,12 @@ public class Test : MonoBehaviour {
 		// Snap to whichever end is nearer over 0.5 s, replaying the clip at each tween step.
 		if (currentFrame >= 0 && currentFrame <= 0.5) 
 		{
-			DOTween.To (()=>currentFrame, x => currentFrame = x, 0, 0.5f)
+			snapTween = DOTween.To (()=>currentFrame, x => currentFrame = x, 0, 0.5f)
 				.OnUpdate (()=>{anim.Play("ControlAction",-1,currentFrame);});
 
 		} else 
 		{
-			DOTween.To (()=>currentFrame, x => currentFrame = x, 1, 0.5f)
+			snapTween = DOTween.To (()=>currentFrame, x => currentFrame = x, 1, 0.5f)
 				.OnUpdate (()=>{anim.Play("ControlAction",-1,currentFrame);});
 		}
 

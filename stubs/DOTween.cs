@@ -20,17 +20,18 @@ namespace DG.Tweening
         internal float duration, delay, elapsed;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onUpdate, onComplete;
-        bool begun;
+        bool begun, killed;
 
         public Tweener SetDelay(float delay) { this.delay = delay; return this; }
         public Tweener SetEase(Ease ease) { this.ease = ease; return this; }
         public Tweener OnUpdate(TweenCallback action) { onUpdate = action; return this; }
         public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
+        public void Kill() => killed = true;
 
         /// <summary>Advances the tween; false once it has completed.</summary>
         internal bool Step(float dt)
         {
-            if (!(target is null) && target == null) return false;
+            if (killed || (!(target is null) && target == null)) return false;
             elapsed += dt;
             if (elapsed < delay) return true;
             if (!begun) { begun = true; begin?.Invoke(); }

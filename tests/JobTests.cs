@@ -160,6 +160,11 @@ public class JobTests : SceneTest
         Assert.Equal("Evening", TextOf("MusicTitle"));
         Assert.Equal(new[] { "F4" }, Heard());
         Assert.Contains(Game.myMusicData, m => m.title == "Evening");
+        PlayerPrefs.SetString("MyPlaylist", "{\"items\":[]}");
+        Restart();
+        Host.Tap("ComposerButton");
+        Host.Tap("BackButton");
+        Assert.Equal("HomePanel", Singleton<PanelManager>.Instance.currentPanel.name);
     }
 
     [Fact]
@@ -193,7 +198,7 @@ public class JobTests : SceneTest
         SaveTune("Mine");
         Host.Tap("LibraryButton");
         Assert.Equal(3, Count("LibraryRow"));
-        Host.Type("SearchField", "TWINKLE jacques");
+        Host.Type("SearchField", "TWINKLE  jacques ");
         Assert.Equal(2, Count("LibraryRow"));
         Host.Tap("ClearButton");
         Assert.Equal(3, Count("LibraryRow"));
@@ -227,9 +232,7 @@ public class JobTests : SceneTest
         Host.Tap("ToggleAllButton");
         Host.Tap("ToggleAllButton");
         Assert.False(Get<Button>("PlayButton").interactable || Get<Button>("DeleteButton").interactable);
-        Host.Tap("ToggleAllButton");
-        Host.Tap("Toggle", 1);
-        Host.Tap("Toggle", 2);
+        Host.Tap("Toggle", 3);
         Assert.True(Get<Button>("PlayButton").interactable && Get<Button>("DeleteButton").interactable);
         Host.Tap("MoreButton", 1);
         Host.Tap("RowDelete", 1);
@@ -240,6 +243,8 @@ public class JobTests : SceneTest
         Restart();
         Host.Tap("PlaylistButton");
         Assert.Equal(new[] { false, false, true }, Enumerable.Range(1, 3).Select(i => Get<PanelToggleButton>("Toggle", i).status));
+        Host.Type("SearchField", "jacques ");
+        Assert.Equal(1, Count("PlaylistRow"));
     }
 
     [Fact]
