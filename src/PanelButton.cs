@@ -36,7 +36,7 @@ public class PanelButton : MonoBehaviour {
 
 	public virtual void OnClick() {
 		// SendMessage with DontRequireReceiver, so panels without a handler ignore the click.
-		Singleton<PanelManager>.Instance.GetCurrentPanel ().SendMessage ("OnPanelButtonClick", (PanelButton)this, SendMessageOptions.DontRequireReceiver);
+		Singleton<PanelManager>.Instance.GetCurrentPanel ().SendMessage ("OnPanelButtonClick", this, SendMessageOptions.DontRequireReceiver);
 	}
 
 }

@@ -130,7 +130,7 @@ public class PanelComposer : Panel {
 
 	public void ReloadSave() {
 		// Edits work on an Instantiate copy so cancelling or reloading leaves data untouched.
-		tmpData = (MusicData)Object.Instantiate (data);
+		tmpData = Object.Instantiate (data);
 		LoadSave (tmpData.data);
 		tempSlider.value = tmpData.tempo;
 		UpdateTempo (tmpData.tempo);
