@@ -43,8 +43,7 @@ public class MouseFollowMe : MonoBehaviour {
 
 	public void UpdatePosition(){
 
-		Ray ray;
-		ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		// Takes the point Distance units along the camera ray, then forces local z to 21 so the
 		// particles keep a fixed depth.
 		TargetPos = ray.GetPoint (Distance);

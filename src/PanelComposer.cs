@@ -94,8 +94,7 @@ public class PanelComposer : Panel {
 
 		clips.Clear ();
 		for (int i=0; i<solfa.Count; i++) {
-			AudioClip temp = Resources.Load<AudioClip> ("Sounds/Classic/" + solfa[i]);
-			clips.Add (temp);
+			clips.Add (Resources.Load<AudioClip> ("Sounds/Classic/" + solfa[i]));
 		}
 
 		if (data == null) {
@@ -391,9 +390,7 @@ public class PanelComposer : Panel {
 			CloseAllPopUp ();
 			Save (false);
 
-			List<MusicData>  tester = new List<MusicData> ();
-			tester.Add (data);
-			Singleton<GameManager>.Instance.currentPlayList = tester;
+			Singleton<GameManager>.Instance.currentPlayList = new List<MusicData> { data };
 			Singleton<GameManager>.Instance.PlayPlaylist ();
 
 			Singleton<PanelManager>.Instance.GoTo (ActionID.GoToHome);
@@ -456,7 +453,6 @@ public class PanelComposer : Panel {
 		float pos = noteContent.localPosition.x;
 		pos = Mathf.Abs(Mathf.Floor(pos));
 		float id = Mathf.Floor (pos/19);
-		float p = id * 19 / (noteContent.sizeDelta.x);
 		noteContent.localPosition = new Vector3(-(id*19),0,0);
 		return id;
 	}

@@ -84,11 +84,10 @@ public class PanelLibrary : Panel {
                 // Id is the row's position in the list passed in, not the song's own Id.
                 l.Id = i;
                 itemList.Add(l);
-                MusicData _d = (MusicData)l.data;
                 // Keywords are stored lowercased and the query is lowercased too, so the search
                 // ignores case.
-                l.keywords.Add(_d.title.ToLower());
-                l.keywords.Add(_d.composer.ToLower());
+                l.keywords.Add(d[i].title.ToLower());
+                l.keywords.Add(d[i].composer.ToLower());
             }
         }
         SynButtonThemeColor();

@@ -119,9 +119,8 @@ public class PanelPlaylist : Panel {
                 // Restores the selection saved from an earlier session.
                 l.SetStatus(d[i].selected);
                 itemList.Add(l);
-                MusicData _d = (MusicData)l.data;
-                l.keywords.Add(_d.title.ToLower());
-                l.keywords.Add(_d.composer.ToLower());
+                l.keywords.Add(d[i].title.ToLower());
+                l.keywords.Add(d[i].composer.ToLower());
             }
         }
         SynButtonThemeColor();
