@@ -207,37 +207,37 @@ public class PanelComposer : Panel {
 
 
 
-	public void Save(bool isPreivew) {
+	public void Save(bool isPreview) {
 		// Duration is the highest used column, or 0 if empty.
 		tmpData.duration = FindDataDuration ();
 
 		// Columns are written in time order; notes within a column keep insertion order.
-		List<float> temp = new List<float>(noteData.Keys);
-		temp.Sort ();
+		List<float> columns = new List<float>(noteData.Keys);
+		columns.Sort ();
 		List<string> saveData = new List<string>(); 
-		for (int i=0; i<temp.Count; i++) {
-			List<PanelNoteCircle> circles = noteData[temp[i]];
+		for (int i=0; i<columns.Count; i++) {
+			List<PanelNoteCircle> circles = noteData[columns[i]];
 			for (int j=0; j<circles.Count; j++) {
 				saveData.Add(circles[j].pos.x + "," + circles[j].pos.y);
 			}
 		}
 
-		List<string> aa = new List<string> ();
+		List<string> solfaNames = new List<string> ();
 		// Stores the 24 note names from startNote; startNote must be at most 24 so indexes stay
 		// within the 48 names.
 		for (int i=startNote; i<startNote+24; i++) {
-			aa.Add (solfa [i]);
+			solfaNames.Add (solfa [i]);
 		}
 
 		tmpData.data = saveData.ToArray ();
 		tmpData.offset = startNote;
 		tmpData.isCustom = true;
 		tmpData.sound = "Classic";
-		tmpData.solfa = aa.ToArray ();
+		tmpData.solfa = solfaNames.ToArray ();
 		tmpData.title = musicTitle.text;
 		tmpData.composer = composerName.text;
 
-		if (!isPreivew) {
+		if (!isPreview) {
 			data.solfa = tmpData.solfa;
 			data.title = tmpData.title;
 			data.composer = tmpData.composer;
@@ -248,13 +248,13 @@ public class PanelComposer : Panel {
 			data.sound = tmpData.sound;
 			// Replaces the library entry with the same Id, or appends if none exists, then
 			// persists.
-			MusicData tempMusicData = Singleton<GameManager>.Instance.myMusicData.Find (delegate(MusicData obj) {
+			MusicData savedData = Singleton<GameManager>.Instance.myMusicData.Find (delegate(MusicData obj) {
 				return obj.Id == data.Id;
 			});
-			if (tempMusicData == null) {
+			if (savedData == null) {
 				Singleton<GameManager>.Instance.myMusicData.Add(data);
 			} else {
-				int index = Singleton<GameManager>.Instance.myMusicData.IndexOf(tempMusicData);
+				int index = Singleton<GameManager>.Instance.myMusicData.IndexOf(savedData);
 				Singleton<GameManager>.Instance.myMusicData[index] = data;
 
 			}

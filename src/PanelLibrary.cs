@@ -130,16 +130,16 @@ public class PanelLibrary : Panel {
                 break;
 
             case ActionID.ListItemDelete:
-                // temp keeps the selected rows, so they can still be destroyed after RemoveAll
+                // selected keeps the rows, so they can still be destroyed after RemoveAll
                 // drops them from itemList.
-                List<PanelListItem> temp = itemList.FindAll(w => w.status == true);
-                if (temp.Count > 0)
+                List<PanelListItem> selected = itemList.FindAll(w => w.status == true);
+                if (selected.Count > 0)
                 {
                     itemList.RemoveAll(w => w.status == true);
-                    for (int i = 0; i < temp.Count; i++)
+                    for (int i = 0; i < selected.Count; i++)
                     {
-                        Singleton<GameManager>.Instance.myMusicData.Remove((MusicData)temp[i].data);
-                        Destroy(temp[i].gameObject);
+                        Singleton<GameManager>.Instance.myMusicData.Remove((MusicData)selected[i].data);
+                        Destroy(selected[i].gameObject);
                     }
                     DeleteButtonShowHide();
                     // Deletions are persisted right away. Rows from the built-in tab never reach
@@ -197,10 +197,10 @@ public class PanelLibrary : Panel {
                 // entry with the same Id is removed first, so each Id appears once.
                 for (int i = l.Count - 1; i >=0 ; i--)
                 {
-                    List<GameManager.playlistItemData> temp2 = Singleton<GameManager>.Instance.musicIDs.FindAll(w => w.Id == ((MusicData)l[i].data).Id);
-                    if (temp2.Count > 0)
+                    List<GameManager.playlistItemData> existing = Singleton<GameManager>.Instance.musicIDs.FindAll(w => w.Id == ((MusicData)l[i].data).Id);
+                    if (existing.Count > 0)
                     {
-                        Singleton<GameManager>.Instance.musicIDs.Remove(temp2[0]);
+                        Singleton<GameManager>.Instance.musicIDs.Remove(existing[0]);
                     }
                     Singleton<GameManager>.Instance.musicIDs.Insert(0, new GameManager.playlistItemData(((MusicData)l[i].data).Id, true));
                 }

@@ -49,12 +49,12 @@ public class PanelPlaylist : Panel {
         Debug.Log(item.Id);
         // The entry is written back by index, so the change reaches the list even when
         // playlistItemData is a value type.
-        GameManager.playlistItemData temp = Singleton<GameManager>.Instance.musicIDs.Find(w => w.Id == ((MusicData)item.data).Id);
-        if (!temp.Equals(null))
+        GameManager.playlistItemData entry = Singleton<GameManager>.Instance.musicIDs.Find(w => w.Id == ((MusicData)item.data).Id);
+        if (!entry.Equals(null))
         {   
-            int index = Singleton<GameManager>.Instance.musicIDs.IndexOf(temp);
-            temp.selected = item.status;
-            Singleton<GameManager>.Instance.musicIDs[index] = temp;
+            int index = Singleton<GameManager>.Instance.musicIDs.IndexOf(entry);
+            entry.selected = item.status;
+            Singleton<GameManager>.Instance.musicIDs[index] = entry;
         }
         DeleteButtonShowHide();
     }
@@ -166,11 +166,11 @@ public class PanelPlaylist : Panel {
             case ActionID.PlayMusicButton:
                 // Plays only the checked rows, in list order. Saving afterwards keeps the
                 // selection for the next time the screen opens.
-                List<PanelListItem> _list = itemList.FindAll(w => w.status == true);
+                List<PanelListItem> selected = itemList.FindAll(w => w.status == true);
                 List<MusicData> playList = new List<MusicData>();
-                for (int i = 0; i < _list.Count; i++)
+                for (int i = 0; i < selected.Count; i++)
                 {
-                    playList.Add((MusicData)_list[i].data);
+                    playList.Add((MusicData)selected[i].data);
                 }
 
                 //Play

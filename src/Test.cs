@@ -33,11 +33,11 @@ public class Test : MonoBehaviour {
 	{
 
 		// Screen y grows upward, so a positive y means the pointer moved up since the press.
-		Vector3 newPos = (Input.mousePosition - lastPos);
-		float dist = Mathf.Clamp(Mathf.Abs(newPos.y) , 0 , 100) ;
+		Vector3 diff = Input.mousePosition - lastPos;
+		float dist = Mathf.Clamp(Mathf.Abs(diff.y) , 0 , 100) ;
 		// Up to 100 pixels maps to a full clip. Example: 50 px down from 0.2 reaches 0.7.
 		float normalizeDist = MathUtils.Remap (dist, 0, 100, 0, 1);
-		if (newPos.y > 0)
+		if (diff.y > 0)
 			normalizeDist *= -1;
 
 		anim.Play("ControlAction",-1, Mathf.Clamp( currentFrame + normalizeDist  , 0, 1) );
